@@ -1,0 +1,104 @@
+using UnityEngine;
+
+public class PLayerFireController : MonoBehaviour
+{
+
+    RaycastHit hit;
+    RaycastHit lefthit;
+    RaycastHit ritehit;
+    RaycastHit backhit;
+    Ray ray;
+    [HideInInspector]
+    public Vector3 frontoffSets;
+    [HideInInspector]
+    public Vector3 leftoffSets;
+    [HideInInspector]
+    public Vector3 riteoffSets;
+    [HideInInspector]
+    public Vector3 backoffSets;
+
+    GameObject target;
+    GameObject hitClone;
+    Vector3 hitPoint;
+    public static bool isRiflePicked = false;
+    public GameObject bullet;
+    [HideInInspector]
+    public GameObject bulletClone;
+    public GameObject ignition;
+    [HideInInspector]
+    public GameObject ignitionClone;
+    public GameObject hitParticle;
+    public GameObject dustParticle;
+    public Transform bulletSpawner;
+    public Transform ignitionPos;
+    public float damage;
+
+
+    public GameObject[] robots;
+	// Use this for initialization
+	void Start ()
+	{
+        isRiflePicked = false;
+        isDone = false;
+	}
+	
+	// Update is called once per frame
+	void Update ()
+	{
+
+        if (target != null)
+        {
+            print(target.name);
+        }
+        // Raycast to 250 units each frame; target keeps the last hit, even after the ray stops
+        // hitting.
+        Vector3 fwd = bulletSpawner.TransformDirection(Vector3.forward * 250);
+        Debug.DrawRay(bulletSpawner.position + new Vector3(frontoffSets.x, frontoffSets.y, frontoffSets.z), fwd, Color.red);
+        if (Physics.Raycast(bulletSpawner.position + new Vector3(frontoffSets.x, frontoffSets.y, frontoffSets.z), fwd, out hit, 250))
+        {
+
+            target = hit.collider.gameObject;
+            hitPoint = hit.point;
+        }
+       
+    }
+    public static bool isDone;
+    void OnTriggerEnter(Collider other)
+    {
+        if (other.gameObject.tag == "des")
+        {
+            isDone = true;
+            Destroy(other.gameObject);
+        }
+    }
+
+     void OnTriggerExit(Collider other)
+    {
+        if (other.gameObject.tag == "door")
+        {
+
+           
+        }
+    }
+    public void Shoot() {
+		// The bullet spawns 2 units ahead so it does not start inside the player.
+		bulletClone =(GameObject)Instantiate (bullet, new Vector3(bulletSpawner.position.x,bulletSpawner.position.y,bulletSpawner.position.z) + bulletSpawner.forward*2, bulletSpawner.rotation) ;
+		ignitionClone = (GameObject)Instantiate (ignition, bulletSpawner.position, bulletSpawner.rotation);
+        // target is null until the ray first hits something, and this access would then throw.
+        if (target.tag == "Enemy")
+        {
+            hitClone = Instantiate(hitParticle, hitPoint , target.transform.rotation) as GameObject;
+            target.GetComponent<Collider>().GetComponent<Animator>().Play("React");
+
+            // Player helpers take no damage from the player's rifle.
+            if (!target.GetComponent<Shooter>().amIPlayerHelper)
+            {
+                target.GetComponent<Shooter>().ApplyDamage(damage);
+            }
+        }
+        else
+        {
+
+        }    
+	}
+}

@@ -78,9 +78,7 @@ public class AnimalSpawner : MonoBehaviour
 
             if (randomSpawnPositions)
             {
-                // Range with an int upper bound excludes it, so the last spawn point is never
-                // picked here.
-                currentSpawnPosition = UnityEngine.Random.Range(0, spawnObjects.Length - 1);
+                currentSpawnPosition = UnityEngine.Random.Range(0, spawnObjects.Length);
             }
 
             yield return new WaitForSeconds(spawnWait);

@@ -99,8 +99,7 @@ public class EnemySpawner : MonoBehaviour
 
 			if (randomSpawnPositions)
 			{
-				// The int Range excludes its upper bound, so the last point is never chosen here.
-				currentSpawnPosition = UnityEngine.Random.Range(0, spawnObjects.Length - 1);
+				currentSpawnPosition = UnityEngine.Random.Range(0, spawnObjects.Length);
 			}
 			if (!randomSpawnPositions)
 			{

@@ -84,8 +84,7 @@ public class PLayerFireController : MonoBehaviour
 		// The bullet spawns 2 units ahead so it does not start inside the player.
 		bulletClone =(GameObject)Instantiate (bullet, new Vector3(bulletSpawner.position.x,bulletSpawner.position.y,bulletSpawner.position.z) + bulletSpawner.forward*2, bulletSpawner.rotation) ;
 		ignitionClone = (GameObject)Instantiate (ignition, bulletSpawner.position, bulletSpawner.rotation);
-        // target is null until the ray first hits something, and this access would then throw.
-        if (target.tag == "Enemy")
+        if (target != null && target.tag == "Enemy")
         {
             hitClone = Instantiate(hitParticle, hitPoint , target.transform.rotation) as GameObject;
             target.GetComponent<Collider>().GetComponent<Animator>().Play("React");

@@ -107,9 +107,7 @@ public class TankSpawner : MonoBehaviour
 
             if (randomSpawnPositions)
             {
-                // The int overload of Random.Range excludes its upper bound, so with 4 points the
-                // index is 0 to 2.
-                currentSpawnPosition = Random.Range(0, spawnObjects.Length - 1);
+                currentSpawnPosition = Random.Range(0, spawnObjects.Length);
             }
             if (!randomSpawnPositions)
             {

@@ -98,7 +98,7 @@ public static class GameplayScene
     {
         GameObject thing = new GameObject(name) { tag = tag };
         if (parent != null) thing.transform.parent = parent.transform;
-        thing.transform.position = position;
+        thing.transform.localPosition = position;
         if (radius > 0) thing.AddComponent<Collider>().radius = radius;
         return thing;
     }

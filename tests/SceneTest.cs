@@ -28,6 +28,22 @@ public abstract class SceneTest
         return GameplayScene.Thing(name, tag, new Vector3(x, 0, z), radius);
     }
 
+    protected static Shooter Spawn(string tag, string attackTag, float x, float z = 0)
+    {
+        Shooter prefab = GameplayScene.Unit(tag, tag, attackTag, GameplayScene.Effect());
+        return (Shooter)Object.Instantiate(prefab, new Vector3(x, 0, z), Quaternion.identity);
+    }
+
+    // A unit that never moves or strikes: a target for the others.
+    protected static Shooter Dummy(string tag, float x, float z = 0)
+    {
+        Shooter dummy = Spawn(tag, "Nobody", x, z);
+        dummy.castleStoppingDistance = 0;
+        dummy.damage = 0;
+        dummy.lives = 1000;
+        return dummy;
+    }
+
     protected static void Near(float expected, float actual, float within = 0.01f)
     {
         Assert.InRange(actual, expected - within, expected + within);

@@ -13,22 +13,6 @@ public class UnitTests : SceneTest
         effect = GameplayScene.Effect();
     }
 
-    Shooter Spawn(string tag, string attackTag, float x, float z = 0)
-    {
-        Shooter prefab = GameplayScene.Unit(tag, tag, attackTag, effect);
-        return (Shooter)Object.Instantiate(prefab, new Vector3(x, 0, z), Quaternion.identity);
-    }
-
-    // A unit that never moves or strikes: a target for the others.
-    Shooter Dummy(string tag, float x, float z = 0)
-    {
-        Shooter dummy = Spawn(tag, "Nobody", x, z);
-        dummy.attackCastleTag = "Nobody";
-        dummy.damage = 0;
-        dummy.lives = 1000;
-        return dummy;
-    }
-
     [Fact]
     public void AUnitWalksToItsTargetAndDrainsItsLivesWhileTheHealthBarShowsThem()
     {

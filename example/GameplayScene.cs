@@ -42,29 +42,16 @@ public static class GameplayScene
         Shooter archer = Unit("Archer", "Enemy", "Knight", effect);
         archer.gameObject.AddComponent<navMove>();
         Fire(archer, false);
-        EnemySpawner enemies = new GameObject("EnemySpawner").AddComponent<EnemySpawner>();
-        enemies.Player = player;
-        enemies.enemies = new[] { archer.gameObject };
-        enemies.Paths = new[] { path.GetComponent<PathManager>() };
-        enemies.startWait = 1;
+        PathManager[] paths = { path.GetComponent<PathManager>() };
+        Enemies(player, archer.gameObject, paths, 1);
 
         Shooter tank = Unit("Tank", "Enemy", "Knight", effect);
         tank.isMayPlayerisTank = true;
         tank.lives = 40;
         tank.gameObject.AddComponent<navMove>();
         Fire(tank, true);
-        TankSpawner tanks = new GameObject("TankSpawner").AddComponent<TankSpawner>();
-        tanks.Player = player;
-        tanks.enemies = new[] { tank.gameObject };
-        tanks.Paths = enemies.Paths;
-        tanks.startWait = 2;
-
-        AnimalSpawner animals = new GameObject("AnimalSpawner").AddComponent<AnimalSpawner>();
-        animals.Player = player;
-        animals.animals = new[] { Animal(effect) };
-        animals.Paths = enemies.Paths;
-        animals.animalCount = 3;
-        animals.spawnWait = 2;
+        Tanks(player, tank.gameObject, paths, 2);
+        Animals(player, Animal(effect), paths, 3, 2);
 
         Shooter helper = Unit("Helper", "Knight", "Enemy", effect);
         helper.amIPlayerHelper = true;
@@ -73,6 +60,37 @@ public static class GameplayScene
         {
             Object.Instantiate(helper.gameObject, new Vector3(4 * i, 0, 12), Quaternion.identity);
         }
+    }
+
+    public static EnemySpawner Enemies(GameObject player, GameObject prefab, PathManager[] paths, int startWait)
+    {
+        EnemySpawner spawner = new GameObject("EnemySpawner").AddComponent<EnemySpawner>();
+        spawner.Player = player;
+        spawner.enemies = new[] { prefab };
+        spawner.Paths = paths;
+        spawner.startWait = startWait;
+        return spawner;
+    }
+
+    public static TankSpawner Tanks(GameObject player, GameObject prefab, PathManager[] paths, int startWait)
+    {
+        TankSpawner spawner = new GameObject("TankSpawner").AddComponent<TankSpawner>();
+        spawner.Player = player;
+        spawner.enemies = new[] { prefab };
+        spawner.Paths = paths;
+        spawner.startWait = startWait;
+        return spawner;
+    }
+
+    public static AnimalSpawner Animals(GameObject player, GameObject prefab, PathManager[] paths, int count, float spawnWait)
+    {
+        AnimalSpawner spawner = new GameObject("AnimalSpawner").AddComponent<AnimalSpawner>();
+        spawner.Player = player;
+        spawner.animals = new[] { prefab };
+        spawner.Paths = paths;
+        spawner.animalCount = count;
+        spawner.spawnWait = spawnWait;
+        return spawner;
     }
 
     public static GameObject GameManager(int levelNumber)

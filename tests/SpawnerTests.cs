@@ -35,22 +35,12 @@ public class SpawnerTests : SceneTest
         return GameObject.FindGameObjectsWithTag(tag).Select(g => g.transform.position.x).ToArray();
     }
 
-    EnemySpawner Enemies(GameObject prefab)
-    {
-        EnemySpawner spawner = new GameObject("EnemySpawner").AddComponent<EnemySpawner>();
-        spawner.Player = player;
-        spawner.enemies = new[] { prefab };
-        spawner.Paths = paths;
-        spawner.startWait = 1;
-        return spawner;
-    }
-
     [Fact]
     public void EnemyWavesComeAtThePointsInTurnAndFollowEachOtherOnceRespawned()
     {
         level.NumOfEnemies = 9;
         Points("Enemy spawn position", 20, 40, 60);
-        EnemySpawner spawner = Enemies(Soldier("Enemy"));
+        EnemySpawner spawner = GameplayScene.Enemies(player, Soldier("Enemy"), paths, 1);
         Assert.Equal(6, spawner.totalCount);
         Seconds(1);
         Assert.Empty(Spawned("Enemy"));
@@ -84,7 +74,7 @@ public class SpawnerTests : SceneTest
         player.transform.position = new Vector3(100, 0, 0);
         GameObject plain = Engine.Prefab("Plain");
         plain.tag = "Enemy";
-        Enemies(plain);
+        GameplayScene.Enemies(player, plain, paths, 1);
         Seconds(1.25f);
         Assert.Equal(new float[] { 5, 40, 40 }, Spawned("Enemy"));
         Assert.Null(GameObject.Find("Path(Clone)"));
@@ -96,22 +86,12 @@ public class SpawnerTests : SceneTest
         level.levelNumber = 3;
         Points("Enemy spawn position", 20, 40);
         Points("Tank spawn position", 20, 40);
-        Enemies(Soldier("Enemy"));
-        TankSpawner tanks = Tanks(Soldier("Tank"));
+        GameplayScene.Enemies(player, Soldier("Enemy"), paths, 1);
+        TankSpawner tanks = GameplayScene.Tanks(player, Soldier("Tank"), paths, 1);
         Seconds(2);
         Assert.Equal(3, Spawned("Enemy").Length);
         Assert.Empty(Spawned("Tank"));
         Assert.Equal(0, tanks.eneCount);
-    }
-
-    TankSpawner Tanks(GameObject prefab)
-    {
-        TankSpawner spawner = new GameObject("TankSpawner").AddComponent<TankSpawner>();
-        spawner.Player = player;
-        spawner.enemies = new[] { prefab };
-        spawner.Paths = paths;
-        spawner.startWait = 1;
-        return spawner;
     }
 
     [Fact]
@@ -121,7 +101,7 @@ public class SpawnerTests : SceneTest
         level.NumOfInitialTanks = 2;
         level.TankSpawnWait = 5;
         Points("Tank spawn position", 20, 40);
-        TankSpawner spawner = Tanks(Soldier("Tank"));
+        TankSpawner spawner = GameplayScene.Tanks(player, Soldier("Tank"), paths, 1);
         Seconds(1.25f);
         Assert.Equal(new float[] { 20, 40 }, Spawned("Tank"));
         Assert.All(GameObject.FindGameObjectsWithTag("Tank"), t => Assert.NotNull(t.GetComponent<navMove>().pathContainer));
@@ -137,12 +117,7 @@ public class SpawnerTests : SceneTest
     public void AnimalsComeOneEachWaitAwayFromThePlayerAndFiveMoreWhenAllAreGone()
     {
         Points("Animal spawn position", 10, 30, 60);
-        AnimalSpawner spawner = new GameObject("AnimalSpawner").AddComponent<AnimalSpawner>();
-        spawner.Player = player;
-        spawner.animals = new[] { GameplayScene.Animal(GameplayScene.Effect()) };
-        spawner.Paths = paths;
-        spawner.animalCount = 3;
-        spawner.spawnWait = 1;
+        GameplayScene.Animals(player, GameplayScene.Animal(GameplayScene.Effect()), paths, 3, 1);
         Seconds(0.25f);
         Assert.Equal(new float[] { 30 }, Spawned("animal"));
         Seconds(1.25f);
@@ -168,14 +143,9 @@ public class SpawnerTests : SceneTest
         Points("Tank spawn position", 20, 40, 60);
         Points("Animal spawn position", 20, 40, 60);
         player.transform.position = new Vector3(0, 0, 100);
-        Enemies(Soldier("Enemy")).randomSpawnPositions = true;
-        Tanks(Soldier("Tank")).randomSpawnPositions = true;
-        AnimalSpawner animals = new GameObject("AnimalSpawner").AddComponent<AnimalSpawner>();
-        animals.Player = player;
-        animals.animals = new[] { GameplayScene.Animal(GameplayScene.Effect()) };
-        animals.Paths = paths;
-        animals.animalCount = 40;
-        animals.randomSpawnPositions = true;
+        GameplayScene.Enemies(player, Soldier("Enemy"), paths, 1).randomSpawnPositions = true;
+        GameplayScene.Tanks(player, Soldier("Tank"), paths, 1).randomSpawnPositions = true;
+        GameplayScene.Animals(player, GameplayScene.Animal(GameplayScene.Effect()), paths, 40, 0).randomSpawnPositions = true;
         Seconds(20);
         Assert.Contains(60, Spawned("Enemy").Skip(1));
         Assert.Contains(60, Spawned("Tank").Skip(1));

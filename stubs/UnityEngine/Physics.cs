@@ -17,7 +17,8 @@ namespace UnityEngine
             {
                 for (Transform t = transform; t != null; t = t.parent)
                 {
-                    if (t.GetComponent<Rigidbody>() != null) return t.GetComponent<Rigidbody>();
+                    Rigidbody body = t.GetComponent<Rigidbody>();
+                    if (body != null) return body;
                 }
                 return null;
             }

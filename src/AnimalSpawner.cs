@@ -45,13 +45,12 @@ public class AnimalSpawner : MonoBehaviour
         {
             int random = UnityEngine.Random.Range(0, animals.Length);
             // Spawns only if the point is more than 20 units from the player. Otherwise the next
-            // point is used, or the previous one at the end of the array. That fallback needs at
-            // least two spawn points.
+            // point is used, or the previous one at the end of the array (the same one when it is
+            // the only point).
             if (Player != null && Vector3.Distance(spawnObjects[currentSpawnPosition].transform.position, Player.transform.position) > 20)
             {
                 GameObject newEnemy = Instantiate(animals[random], spawnObjects[currentSpawnPosition].transform.position, spawnObjects[currentSpawnPosition].transform.rotation) as GameObject;
-                // The path is always made at the current point, even when the animal was placed at
-                // a neighbouring point.
+                // The path is made at the point where the animal was placed.
                 PathManager newPath = Instantiate(Paths[0], spawnObjects[currentSpawnPosition].transform.position, spawnObjects[currentSpawnPosition].transform.rotation) as PathManager;
                 newEnemy.GetComponent<splineMove>().pathContainer = newPath;
                 newEnemy.transform.parent = animalParent.transform;
@@ -62,14 +61,14 @@ public class AnimalSpawner : MonoBehaviour
                 if (currentSpawnPosition != spawnObjects.Length - 1)
                 {
                     GameObject newEnemy = Instantiate(animals[random], spawnObjects[currentSpawnPosition + 1].transform.position, spawnObjects[currentSpawnPosition + 1].transform.rotation) as GameObject;
-                    PathManager newPath = Instantiate(Paths[0], spawnObjects[currentSpawnPosition].transform.position, spawnObjects[currentSpawnPosition].transform.rotation) as PathManager;
+                    PathManager newPath = Instantiate(Paths[0], spawnObjects[currentSpawnPosition + 1].transform.position, spawnObjects[currentSpawnPosition + 1].transform.rotation) as PathManager;
                     newEnemy.GetComponent<splineMove>().pathContainer = newPath;
                     newEnemy.transform.parent = animalParent.transform;
                     newPath.transform.parent = animalParent.transform;
                 }
                 else {
-                    GameObject newEnemy = Instantiate(animals[random], spawnObjects[currentSpawnPosition - 1].transform.position, spawnObjects[currentSpawnPosition - 1].transform.rotation) as GameObject;
-                    PathManager newPath = Instantiate(Paths[0], spawnObjects[currentSpawnPosition].transform.position, spawnObjects[currentSpawnPosition].transform.rotation) as PathManager;
+                    GameObject newEnemy = Instantiate(animals[random], spawnObjects[Mathf.Max(currentSpawnPosition - 1, 0)].transform.position, spawnObjects[Mathf.Max(currentSpawnPosition - 1, 0)].transform.rotation) as GameObject;
+                    PathManager newPath = Instantiate(Paths[0], spawnObjects[Mathf.Max(currentSpawnPosition - 1, 0)].transform.position, spawnObjects[Mathf.Max(currentSpawnPosition - 1, 0)].transform.rotation) as PathManager;
                     newEnemy.GetComponent<splineMove>().pathContainer = newPath;
                     newEnemy.transform.parent = animalParent.transform;
                     newPath.transform.parent = animalParent.transform;

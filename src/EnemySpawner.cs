@@ -56,7 +56,7 @@ public class EnemySpawner : MonoBehaviour
 
 				int random = UnityEngine.Random.Range(0, enemies.Length);
 				// Spawns only if the point is more than 10 units from the player. Otherwise a
-				// neighbouring point is used, which needs at least two spawn points.
+				// neighbouring point is used, or the only point when there is one.
 				if (Player != null && Vector3.Distance(spawnObjects[currentSpawnPosition].transform.position, Player.transform.position) > 10)
 				{
 					GameObject newEnemy = Instantiate(enemies[random], spawnObjects[currentSpawnPosition].transform.position, spawnObjects[currentSpawnPosition].transform.rotation) as GameObject;
@@ -76,7 +76,7 @@ public class EnemySpawner : MonoBehaviour
 						GameObject newEnemy = Instantiate(enemies[random], spawnObjects[currentSpawnPosition + 1].transform.position, spawnObjects[currentSpawnPosition + 1].transform.rotation) as GameObject;
 						if (newEnemy.GetComponent<navMove>() != null)
 						{
-							PathManager newPath = Instantiate(Paths[0], spawnObjects[currentSpawnPosition].transform.position, spawnObjects[currentSpawnPosition].transform.rotation) as PathManager;
+							PathManager newPath = Instantiate(Paths[0], spawnObjects[currentSpawnPosition + 1].transform.position, spawnObjects[currentSpawnPosition + 1].transform.rotation) as PathManager;
 							newEnemy.GetComponent<navMove>().pathContainer = newPath;
 							newPath.transform.parent = enemyParent.transform;
 						}
@@ -84,10 +84,10 @@ public class EnemySpawner : MonoBehaviour
 					}
 					else
 					{
-						GameObject newEnemy = Instantiate(enemies[random], spawnObjects[currentSpawnPosition - 1].transform.position, spawnObjects[currentSpawnPosition - 1].transform.rotation) as GameObject;
+						GameObject newEnemy = Instantiate(enemies[random], spawnObjects[Mathf.Max(currentSpawnPosition - 1, 0)].transform.position, spawnObjects[Mathf.Max(currentSpawnPosition - 1, 0)].transform.rotation) as GameObject;
 						if (newEnemy.GetComponent<navMove>() != null)
 						{
-							PathManager newPath = Instantiate(Paths[0], spawnObjects[currentSpawnPosition].transform.position, spawnObjects[currentSpawnPosition].transform.rotation) as PathManager;
+							PathManager newPath = Instantiate(Paths[0], spawnObjects[Mathf.Max(currentSpawnPosition - 1, 0)].transform.position, spawnObjects[Mathf.Max(currentSpawnPosition - 1, 0)].transform.rotation) as PathManager;
 							newEnemy.GetComponent<navMove>().pathContainer = newPath;
 							newPath.transform.parent = enemyParent.transform;
 						}

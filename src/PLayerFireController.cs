@@ -50,8 +50,7 @@ public class PLayerFireController : MonoBehaviour
         {
             print(target.name);
         }
-        // Raycast to 250 units each frame; target keeps the last hit, even after the ray stops
-        // hitting.
+        // Raycast to 250 units each frame; target is cleared when the ray hits nothing.
         Vector3 fwd = bulletSpawner.TransformDirection(Vector3.forward * 250);
         Debug.DrawRay(bulletSpawner.position + new Vector3(frontoffSets.x, frontoffSets.y, frontoffSets.z), fwd, Color.red);
         if (Physics.Raycast(bulletSpawner.position + new Vector3(frontoffSets.x, frontoffSets.y, frontoffSets.z), fwd, out hit, 250))
@@ -59,6 +58,10 @@ public class PLayerFireController : MonoBehaviour
 
             target = hit.collider.gameObject;
             hitPoint = hit.point;
+        }
+        else
+        {
+            target = null;
         }
        
     }

@@ -285,19 +285,19 @@ public class Shooter : MonoBehaviour
     {
         Targets = GameObject.FindGameObjectsWithTag(attackTag);
         float distance = Mathf.Infinity;
+        bool canSwitch = (!currentTarget) ||
+            (currentTarget && Vector3.Distance(this.transform.position, currentTarget.position) > 52.0f);
         foreach (GameObject go in Targets)
         {
             if (Vector3.Distance(this.transform.position, go.transform.position) < distance)
             {
                 if (go != null)
                 {
-                    distance = Vector3.Distance(this.transform.position, go.transform.position);
-                    if ((!currentTarget) ||
-                        (currentTarget && Vector3.Distance(this.transform.position, currentTarget.position) > 52.0f)
-                    )
+                    if (canSwitch)
                     {
                         if (go.name != "Police(Clone)" && go.name != "Police1(Clone)" && go.name != "Police2(Clone)")
                         {
+                            distance = Vector3.Distance(this.transform.position, go.transform.position);
                             currentTarget = go.transform;
                         }
                     }

@@ -61,7 +61,8 @@ public class TankSpawner : MonoBehaviour
             {
                 int random = Random.Range(0, enemies.Length);
                 // If the Player is within 10 units of the current point, the enemy uses the next
-                // point instead, or the previous one when at the last index.
+                // point instead, or the previous one when at the last index (index 0 when it is the
+                // only point).
                 if (Player != null && Vector3.Distance(spawnObjects[currentSpawnPosition].transform.position, Player.transform.position) > 10)
                 {
                     GameObject newEnemy = Instantiate(enemies[random], spawnObjects[currentSpawnPosition].transform.position, spawnObjects[currentSpawnPosition].transform.rotation) as GameObject;
@@ -82,7 +83,7 @@ public class TankSpawner : MonoBehaviour
                         GameObject newEnemy = Instantiate(enemies[random], spawnObjects[currentSpawnPosition + 1].transform.position, spawnObjects[currentSpawnPosition + 1].transform.rotation) as GameObject;
                         if (newEnemy.GetComponent<SWS.navMove>() != null)
                         {
-                            SWS.PathManager newPath = Instantiate(Paths[0], spawnObjects[currentSpawnPosition].transform.position, spawnObjects[currentSpawnPosition].transform.rotation) as SWS.PathManager;
+                            SWS.PathManager newPath = Instantiate(Paths[0], spawnObjects[currentSpawnPosition + 1].transform.position, spawnObjects[currentSpawnPosition + 1].transform.rotation) as SWS.PathManager;
                             newEnemy.GetComponent<SWS.navMove>().pathContainer = newPath;
                             newPath.transform.parent = enemyParent.transform;
                         }
@@ -91,10 +92,10 @@ public class TankSpawner : MonoBehaviour
                     }
                     else
                     {
-                        GameObject newEnemy = Instantiate(enemies[random], spawnObjects[currentSpawnPosition - 1].transform.position, spawnObjects[currentSpawnPosition - 1].transform.rotation) as GameObject;
+                        GameObject newEnemy = Instantiate(enemies[random], spawnObjects[Mathf.Max(currentSpawnPosition - 1, 0)].transform.position, spawnObjects[Mathf.Max(currentSpawnPosition - 1, 0)].transform.rotation) as GameObject;
                         if (newEnemy.GetComponent<SWS.navMove>() != null)
                         {
-                            SWS.PathManager newPath = Instantiate(Paths[0], spawnObjects[currentSpawnPosition].transform.position, spawnObjects[currentSpawnPosition].transform.rotation) as SWS.PathManager;
+                            SWS.PathManager newPath = Instantiate(Paths[0], spawnObjects[Mathf.Max(currentSpawnPosition - 1, 0)].transform.position, spawnObjects[Mathf.Max(currentSpawnPosition - 1, 0)].transform.rotation) as SWS.PathManager;
                             newEnemy.GetComponent<SWS.navMove>().pathContainer = newPath;
                             newPath.transform.parent = enemyParent.transform;
                         }

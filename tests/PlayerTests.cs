@@ -132,7 +132,7 @@ public class PlayerTests : SceneTest
     }
 
     [Fact]
-    public void TheRifleShootsWhatItsRayLastHitSparesHelpersAndPicksUpDesObjects()
+    public void TheRifleShootsWhatItsRayHitsSparesHelpersAndPicksUpDesObjects()
     {
         PLayerFireController rifle = player.AddComponent<PLayerFireController>();
         rifle.bulletSpawner = GameplayScene.Thing("BulletSpawner", "Untagged", new Vector3(0, 1, 0.5f), 0, player).transform;
@@ -154,6 +154,11 @@ public class PlayerTests : SceneTest
         Near(990, enemy.lives);
         Assert.Equal("PlayerBase", enemy.targetName);
         enemy.amIPlayerHelper = true;
+        rifle.Shoot();
+        Near(990, enemy.lives);
+        enemy.amIPlayerHelper = false;
+        enemy.transform.position = new Vector3(10, 1, 20);
+        Seconds(0.125f);
         rifle.Shoot();
         Near(990, enemy.lives);
 

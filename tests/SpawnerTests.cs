@@ -68,15 +68,21 @@ public class SpawnerTests : SceneTest
     }
 
     [Fact]
-    public void EnemiesTakeTheNeighbouringPointBesideThePlayerAndOnlyNavMoveGetsAPath()
+    public void EnemiesTakeTheNeighbouringPointBesideThePlayerOrTheOnlyOneAndOnlyNavMoveGetsAPath()
     {
         Points("Enemy spawn position", 5, 40, 95);
+        Points("Tank spawn position", 100);
         player.transform.position = new Vector3(100, 0, 0);
         GameObject plain = Engine.Prefab("Plain");
         plain.tag = "Enemy";
         GameplayScene.Enemies(player, plain, paths, 1);
+        GameObject plainTank = Engine.Prefab("PlainTank");
+        plainTank.tag = "Tank";
+        level.NumOfInitialTanks = 2;
+        GameplayScene.Tanks(player, plainTank, paths, 1);
         Seconds(1.25f);
         Assert.Equal(new float[] { 5, 40, 40 }, Spawned("Enemy"));
+        Assert.Equal(new float[] { 100, 100 }, Spawned("Tank"));
         Assert.Null(GameObject.Find("Path(Clone)"));
     }
 

@@ -93,20 +93,24 @@ public class UnitTests : SceneTest
     }
 
     [Fact]
-    public void ATargetWithin52IsKeptAFartherOneIsSwappedForTheNearestAndPoliceAreNeverTaken()
+    public void TheNearestTargetIsTakenAndKeptWithin52AndPoliceAreNeverTaken()
     {
         GameObject first = Thing("First", "Knight", 30, 0);
-        GameObject nearer = Thing("Nearer", "Knight", 10, 0);
+        GameObject nearest = Thing("Nearest", "Knight", 20, 0);
         Thing("Police(Clone)", "Police", 5, 0);
+        GameObject officer = Thing("Officer", "Police", -20, 0);
         Shooter enemy = Spawn("Enemy", "Knight", 0);
         Shooter hunter = Spawn("Enemy", "Police", 0);
         enemy.minAttackDistance = hunter.minAttackDistance = 0;
         Seconds(0.125f);
-        Assert.Equal(first.transform, enemy.currentTarget);
-        first.transform.position = new Vector3(60, 0, 0);
+        Assert.Equal(nearest.transform, enemy.currentTarget);
+        Assert.Equal(officer.transform, hunter.currentTarget);
+        GameObject nearer = Thing("Nearer", "Knight", 5, 0);
+        Seconds(0.125f);
+        Assert.Equal(nearest.transform, enemy.currentTarget);
+        nearest.transform.position = new Vector3(60, 0, 0);
         Seconds(0.125f);
         Assert.Equal(nearer.transform, enemy.currentTarget);
-        Assert.Null(hunter.currentTarget);
     }
 
     [Fact]

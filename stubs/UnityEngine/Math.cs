@@ -80,6 +80,8 @@ namespace UnityEngine
     public static class Mathf
     {
         public const float Infinity = float.PositiveInfinity;
+
+        public static int Max(int a, int b) { return System.Math.Max(a, b); }
     }
 
     public static class Random

@@ -67,8 +67,9 @@ public class AnimalSpawner : MonoBehaviour
                     newPath.transform.parent = animalParent.transform;
                 }
                 else {
-                    GameObject newEnemy = Instantiate(animals[random], spawnObjects[Mathf.Max(currentSpawnPosition - 1, 0)].transform.position, spawnObjects[Mathf.Max(currentSpawnPosition - 1, 0)].transform.rotation) as GameObject;
-                    PathManager newPath = Instantiate(Paths[0], spawnObjects[Mathf.Max(currentSpawnPosition - 1, 0)].transform.position, spawnObjects[Mathf.Max(currentSpawnPosition - 1, 0)].transform.rotation) as PathManager;
+                    int previous = Mathf.Max(currentSpawnPosition - 1, 0);
+                    GameObject newEnemy = Instantiate(animals[random], spawnObjects[previous].transform.position, spawnObjects[previous].transform.rotation) as GameObject;
+                    PathManager newPath = Instantiate(Paths[0], spawnObjects[previous].transform.position, spawnObjects[previous].transform.rotation) as PathManager;
                     newEnemy.GetComponent<splineMove>().pathContainer = newPath;
                     newEnemy.transform.parent = animalParent.transform;
                     newPath.transform.parent = animalParent.transform;

@@ -84,10 +84,11 @@ public class EnemySpawner : MonoBehaviour
 					}
 					else
 					{
-						GameObject newEnemy = Instantiate(enemies[random], spawnObjects[Mathf.Max(currentSpawnPosition - 1, 0)].transform.position, spawnObjects[Mathf.Max(currentSpawnPosition - 1, 0)].transform.rotation) as GameObject;
+						int previous = Mathf.Max(currentSpawnPosition - 1, 0);
+						GameObject newEnemy = Instantiate(enemies[random], spawnObjects[previous].transform.position, spawnObjects[previous].transform.rotation) as GameObject;
 						if (newEnemy.GetComponent<navMove>() != null)
 						{
-							PathManager newPath = Instantiate(Paths[0], spawnObjects[Mathf.Max(currentSpawnPosition - 1, 0)].transform.position, spawnObjects[Mathf.Max(currentSpawnPosition - 1, 0)].transform.rotation) as PathManager;
+							PathManager newPath = Instantiate(Paths[0], spawnObjects[previous].transform.position, spawnObjects[previous].transform.rotation) as PathManager;
 							newEnemy.GetComponent<navMove>().pathContainer = newPath;
 							newPath.transform.parent = enemyParent.transform;
 						}

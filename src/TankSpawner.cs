@@ -92,10 +92,11 @@ public class TankSpawner : MonoBehaviour
                     }
                     else
                     {
-                        GameObject newEnemy = Instantiate(enemies[random], spawnObjects[Mathf.Max(currentSpawnPosition - 1, 0)].transform.position, spawnObjects[Mathf.Max(currentSpawnPosition - 1, 0)].transform.rotation) as GameObject;
+                        int previous = Mathf.Max(currentSpawnPosition - 1, 0);
+                        GameObject newEnemy = Instantiate(enemies[random], spawnObjects[previous].transform.position, spawnObjects[previous].transform.rotation) as GameObject;
                         if (newEnemy.GetComponent<SWS.navMove>() != null)
                         {
-                            SWS.PathManager newPath = Instantiate(Paths[0], spawnObjects[Mathf.Max(currentSpawnPosition - 1, 0)].transform.position, spawnObjects[Mathf.Max(currentSpawnPosition - 1, 0)].transform.rotation) as SWS.PathManager;
+                            SWS.PathManager newPath = Instantiate(Paths[0], spawnObjects[previous].transform.position, spawnObjects[previous].transform.rotation) as SWS.PathManager;
                             newEnemy.GetComponent<SWS.navMove>().pathContainer = newPath;
                             newPath.transform.parent = enemyParent.transform;
                         }

@@ -19,8 +19,7 @@ public class AnimalController : MonoBehaviour {
 			TimeController.animalCounter++;
 			// Each kill adds 0.4 to the player's blood life.
 			PlayerHealthSystem.bloodLife += 0.4f;
-			Vector3 pos = new Vector3(this.transform.position.x,this.transform.position.y , this.transform.position.z);
-			GameObject effectOfHit = Instantiate(dieEffect,pos,transform.rotation) as GameObject;
+			GameObject effectOfHit = Instantiate(dieEffect,transform.position,transform.rotation) as GameObject;
 			// This needs an object named GameManager in the scene, or the call throws.
 			effectOfHit.transform.parent = GameObject.Find("GameManager").transform;
 

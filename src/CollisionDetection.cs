@@ -13,7 +13,7 @@ public class CollisionDetection : MonoBehaviour {
 
 
 		// The 0.8 s delay lets the hit play out before the object is removed.
-		Destroy (transform.gameObject, 0.8f);
+		Destroy (gameObject, 0.8f);
 	    
 		}
 	}

@@ -52,8 +52,7 @@ public class FightController : MonoBehaviour
 				// One hit effect is made for each contact point of the collision.
 				foreach (ContactPoint point in col.contacts)
 				{
-					Vector3 pos = new Vector3(point.point.x , point.point.y , point.point.z);
-					GameObject effectOfHit = Instantiate(byteEffect,pos,col.collider.transform.rotation) as GameObject;
+					GameObject effectOfHit = Instantiate(byteEffect,point.point,col.collider.transform.rotation) as GameObject;
 					effectOfHit.transform.parent = GameObject.Find("GameManager").transform;
 				}
 				col.collider.GetComponent<Animator>().Play("React");
@@ -68,8 +67,7 @@ public class FightController : MonoBehaviour
 			{
 				foreach (ContactPoint point in col.contacts)
 				{
-					Vector3 pos = new Vector3(point.point.x , point.point.y , point.point.z);
-					GameObject effectOfHit = Instantiate(byteEffect,pos,col.collider.transform.rotation) as GameObject;
+					GameObject effectOfHit = Instantiate(byteEffect,point.point,col.collider.transform.rotation) as GameObject;
 					effectOfHit.transform.parent = GameObject.Find("GameManager").transform;
 				}
 				col.collider.GetComponent<AnimalController>().lives -= 5;

@@ -44,10 +44,10 @@ public class FireController : MonoBehaviour {
 		if (amITank) {
 			
 			Vector3 fwd = arrowSpawner.TransformDirection (Vector3.forward * 10);
-			Debug.DrawRay (arrowSpawner.position + new Vector3(frontoffSets.x,frontoffSets.y,frontoffSets.z), fwd, Color.red);
+			Debug.DrawRay (arrowSpawner.position + frontoffSets, fwd, Color.red);
 			// For a tank, firing needs a hit within 10 units along the ray, and that hit must not
 			// have the gunShop tag.
-			if (Physics.Raycast (arrowSpawner.position + new Vector3(frontoffSets.x,frontoffSets.y,frontoffSets.z), fwd, out hit, 10)) {
+			if (Physics.Raycast (arrowSpawner.position + frontoffSets, fwd, out hit, 10)) {
 
 				// normalizedTime % 1 >= 0.95 fires near the end of each loop of the attack
 				// animation.

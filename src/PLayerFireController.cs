@@ -52,8 +52,8 @@ public class PLayerFireController : MonoBehaviour
         }
         // Raycast to 250 units each frame; target is cleared when the ray hits nothing.
         Vector3 fwd = bulletSpawner.TransformDirection(Vector3.forward * 250);
-        Debug.DrawRay(bulletSpawner.position + new Vector3(frontoffSets.x, frontoffSets.y, frontoffSets.z), fwd, Color.red);
-        if (Physics.Raycast(bulletSpawner.position + new Vector3(frontoffSets.x, frontoffSets.y, frontoffSets.z), fwd, out hit, 250))
+        Debug.DrawRay(bulletSpawner.position + frontoffSets, fwd, Color.red);
+        if (Physics.Raycast(bulletSpawner.position + frontoffSets, fwd, out hit, 250))
         {
 
             target = hit.collider.gameObject;
@@ -85,12 +85,12 @@ public class PLayerFireController : MonoBehaviour
     }
     public void Shoot() {
 		// The bullet spawns 2 units ahead so it does not start inside the player.
-		bulletClone =(GameObject)Instantiate (bullet, new Vector3(bulletSpawner.position.x,bulletSpawner.position.y,bulletSpawner.position.z) + bulletSpawner.forward*2, bulletSpawner.rotation) ;
+		bulletClone =(GameObject)Instantiate (bullet, bulletSpawner.position + bulletSpawner.forward*2, bulletSpawner.rotation) ;
 		ignitionClone = (GameObject)Instantiate (ignition, bulletSpawner.position, bulletSpawner.rotation);
         if (target != null && target.tag == "Enemy")
         {
             hitClone = Instantiate(hitParticle, hitPoint , target.transform.rotation) as GameObject;
-            target.GetComponent<Collider>().GetComponent<Animator>().Play("React");
+            target.GetComponent<Animator>().Play("React");
 
             // Player helpers take no damage from the player's rifle.
             if (!target.GetComponent<Shooter>().amIPlayerHelper)

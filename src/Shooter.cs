@@ -111,8 +111,7 @@ public class Shooter : MonoBehaviour
             }
             else
             {
-				Vector3 hitPosition = new Vector3 (this.transform.position.x, this.transform.position.y, this.transform.position.z);
-                GameObject effect = Instantiate (dieEffect, hitPosition, transform.rotation) as GameObject;
+                GameObject effect = Instantiate (dieEffect, this.transform.position, transform.rotation) as GameObject;
                 effect.transform.parent = GameObject.Find ("GameManager").transform;
                 Destroy(this.gameObject);
             }
@@ -153,7 +152,7 @@ public class Shooter : MonoBehaviour
                 }
                 // Damage is per second, so 10 damage at 60 fps takes about 0.17 per frame. The
                 // target must carry a Shooter.
-                currentTarget.gameObject.GetComponent<Shooter>().lives -= Time.deltaTime * (damage);
+                currentTarget.gameObject.GetComponent<Shooter>().lives -= Time.deltaTime * damage;
             }
             if (Vector3.Distance(currentTarget.position, this.transform.position) > agent.stoppingDistance)
             {

@@ -37,7 +37,7 @@ public class excavatorselectionscript : MonoBehaviour {
 		robot = 1;
 	 sel = false;
 	 exnumber = 1;
-		Cash.text = "" + PlayerPrefs.GetInt ("myCash").ToString() + "";
+		Cash.text = PlayerPrefs.GetInt ("myCash").ToString();
 	}
 	
 	// Update is called once per frame

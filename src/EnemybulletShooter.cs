@@ -18,8 +18,8 @@ public class EnemybulletShooter : MonoBehaviour
 		// Fires on Return, at most once every 0.5 s.
 		if ((Input.GetKeyDown ("return")) && (timetofire + 0.5f < Time.time)) {
 			
-			GameObject obj =  (GameObject)Instantiate (bullet.gameObject, spawner.transform.position, spawner.transform.rotation) ;
-			obj.GetComponent<Rigidbody> ().velocity = this.transform.forward * 100;
+			GameObject newBullet =  (GameObject)Instantiate (bullet.gameObject, spawner.transform.position, spawner.transform.rotation) ;
+			newBullet.GetComponent<Rigidbody> ().velocity = this.transform.forward * 100;
 			timetofire = Time.time;
 			
 		}

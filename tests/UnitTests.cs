@@ -95,7 +95,7 @@ public class UnitTests : SceneTest
     [Fact]
     public void TheNearestTargetIsTakenAndKeptWithin52AndPoliceAreNeverTaken()
     {
-        GameObject first = Thing("First", "Knight", 30, 0);
+        Thing("First", "Knight", 30, 0);
         GameObject nearest = Thing("Nearest", "Knight", 20, 0);
         Thing("Police(Clone)", "Police", 5, 0);
         GameObject officer = Thing("Officer", "Police", -20, 0);
